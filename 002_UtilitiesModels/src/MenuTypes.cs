@@ -1,0 +1,6 @@
+namespace Utilities.Enums
+{
+    public enum MenuTypes
+    {
+    }
+}
