@@ -40,9 +40,12 @@ namespace CustomControlLibrary.Controls
         {
             // The clone must be taken before the conversion below, because that conversion
             // disposes the bitmap passed in.
+            Bitmap previousBitmap = SourceBitmap;
             SourceBitmap = (Bitmap)bitmap.Clone();
             this.image.Source = bitmap.Bitmap2BitmapSource();
             bitmap?.Dispose();
+            // The copy kept from the previous call is released only now, in case it was passed in.
+            previousBitmap?.Dispose();
 
             // Fill mode is only ever switched on. A later call with false leaves it and
             // Stretch.Fill in place, and then zoom, drag and resizing are all ignored.

@@ -46,7 +46,12 @@ namespace CustomControlLibrary.Helpers
                 BmpBitmapEncoder enc = new BmpBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(source));
                 enc.Save(outStream);
-                return new Bitmap(outStream);
+                // A bitmap read from a stream needs that stream open for its whole life, so a copy
+                // that owns its pixels is returned before the stream is disposed.
+                using (Bitmap streamBitmap = new Bitmap(outStream))
+                {
+                    return new Bitmap(streamBitmap);
+                }
             }
         }
     }
