@@ -25,7 +25,7 @@ namespace CustomControlLibrary.Controls
             InitializeComponent();
             // Wheel is hooked on the whole control, so zooming works even when the pointer is not
             // over the image.
-            this.ImageControl.MouseWheel += MainWindow_MouseWheel;
+            this.ImageControl.MouseWheel += ImageControl_MouseWheel;
             this.image.MouseLeftButtonDown += image_MouseLeftButtonDown;
             this.image.MouseLeftButtonUp += image_MouseLeftButtonUp;
             this.image.MouseMove += image_MouseMove;
@@ -123,7 +123,7 @@ namespace CustomControlLibrary.Controls
             _origin.Y = image.RenderTransform.Value.OffsetY;
         }
 
-        private void MainWindow_MouseWheel(object sender, MouseWheelEventArgs e)
+        private void ImageControl_MouseWheel(object sender, MouseWheelEventArgs e)
         {
             if (_isFill)
             {
